@@ -34,7 +34,7 @@ namespace JalbeLio
                 plainText = Un + "ñ" + pwd + "ñ" + dealershipId + "ñ" + usermode + "ñ" + Convert.ToString(dlrSecuredDefaultFlag);
 
                 JalbeLio.Properties.Settings.Default.AOAConnInfo = CipherAlgo.Encrypt(plainText, passPhrase, saltValue, hashAlgorithm, passwordIterations, initVector, keySize);
-                Settings.Default.Save();
+                Properties.Settings.Default.Save();
             }
             catch (Exception ex)
             {

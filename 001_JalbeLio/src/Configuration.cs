@@ -1,4 +1,4 @@
-using AoaPresentation.aoabroadcast;
+using JalbeLio.aoabroadcast;
 using AOAPresentationForm;
 using System;
 using System.Drawing;

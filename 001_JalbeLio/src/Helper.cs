@@ -2,7 +2,7 @@ using JalbeLio.aoabroadcast;
 using JalbeLio.Properties;
 using log4net;
 using Newtonsoft.Json;
-using Presentation;
+using static JalbeLio.Presentation;
 using System;
 using System.Configuration;
 using System.Deployment.Application;
@@ -21,7 +21,7 @@ namespace JalbeLio
         public static readonly string c_publisherName = "TeldaNo";
         public static readonly string c_productName = "JalbeLio";
 
-        public static readonly string c_appName = Settings.Default.AppName;
+        public static readonly string c_appName = Properties.Settings.Default.AppName;
         public static readonly string c_configRoot = Directory.GetParent(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath).ToString();
 
         private static string strdate = DateTime.Now.ToString("ddMMyy");
@@ -54,7 +54,7 @@ namespace JalbeLio
         public static bool CheckVehicleSalesData(string dealershipId, DateTime date)
         {
             bool isSalesDataFound = false;
-            DALLETECDashBoardInfoService webservice = new DALLETECDashBoardInfoService();
+            AOADashBoardInfoService webservice = new AOADashBoardInfoService();
             DealersSalesData dealersSalesData = new DealersSalesData();
             try
             {
@@ -117,20 +117,20 @@ namespace JalbeLio
         {
             // The web service is probed first, and the network is checked only when that probe
             // fails, so the balloon can tell a service outage from a lost connection.
-            if (webserviceconnectioncheck(Settings.Default.DalletecDashboard_aoabroadcast_DALLETECDashBoardInfoService.ToString()))
+            if (webserviceconnectioncheck(Properties.Settings.Default.AoaDashboard_aoabroadcast_AOADashBoardInfoService.ToString()))
             {
                 return true;
             }
             else if (internetconnectioncheck())
             {
-                // Both failure branches show a tray balloon on frm_main.DALLETEC_notify, so this
+                // Both failure branches show a tray balloon on frm_main.AOA_notify, so this
                 // must run after that notify icon exists.
-                frm_main.DALLETEC_notify.ShowBalloonTip(10000, "JalbeLio", "Webservice is not available. Please contact DALLETEC Support", ToolTipIcon.Error);
+                frm_main.AOA_notify.ShowBalloonTip(10000, "JalbeLio", "Webservice is not available. Please contact DALLETEC Support", ToolTipIcon.Error);
                 return false;
             }
             else
             {
-                frm_main.DALLETEC_notify.ShowBalloonTip(10000, "JalbeLio is now offline", "Check Internet Connection", ToolTipIcon.Error);
+                frm_main.AOA_notify.ShowBalloonTip(10000, "JalbeLio is now offline", "Check Internet Connection", ToolTipIcon.Error);
                 return false;
             }
         }
@@ -138,7 +138,7 @@ namespace JalbeLio
         public static string GetDlrSecuredAuthenticateLink(string userID)
         {
             dlrSecuredAuthenticateLink dlrSecracc = new dlrSecuredAuthenticateLink();
-            string url = Settings.Default.APIURL + "/DALLETECAdmin/dlrSecuredAuthenticateLink";
+            string url = Properties.Settings.Default.APIURL + "/DALLETECAdmin/dlrSecuredAuthenticateLink";
             string strSencurelink = string.Empty;
             string postData = string.Empty;
             try

@@ -98,7 +98,7 @@ namespace JalbeLio
 
                             // check for updates now to see if we need to perform an auto-update
                             var updateCheck = new UpdateChecker();
-                            updateCheck.CheckForUpdates(performUpdateCheck: false);
+                            updateCheck.CheckForUpdates(displayTaskBarNotification: false);
 
                             // initialize the dualMonitor object
                             dualMonitor = new DualMonitor();

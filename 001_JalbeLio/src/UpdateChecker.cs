@@ -40,13 +40,13 @@ namespace JalbeLio
             if (NetworkInterface.GetIsNetworkAvailable())
             {
                 Version version = Assembly.GetExecutingAssembly().GetName().Version;
-                String url = Settings.Default.VersionXmlUrl;
+                String url = Properties.Settings.Default.VersionXmlUrl;
 
                 Updater updater = new Updater();
 
                 UpdateStatus status = updater.CheckForUpdate(url, version, filesInUse);
 
-                if (status == UpdateStatus.UPDATE_AVAILABLE)
+                if (status == UpdateStatus.Required)
                 {
                     updateAvailable = true;
                     s_log.Debug("An application update is available.");
@@ -87,7 +87,7 @@ namespace JalbeLio
                         Environment.Exit(0);
                     }
                 }
-                else if (updater.ProgramUpdateStatus == UpdateStatus.NO_VERSION_FOUND)
+                else if (updater.ProgramUpdateStatus == UpdateStatus.Offline)
                 {
                     // The check time is not saved on this path, so a later check is not pushed
                     // back.
@@ -127,13 +127,13 @@ namespace JalbeLio
 
             // The stored version is updated once the upgrade is done, so the upgrade runs once per
             // new version.
-            if (Settings.Default.ApplicationVersion != version.ToString())
+            if (Properties.Settings.Default.ApplicationVersion != version.ToString())
             {
-                s_log.DebugFormat("Application version changed from {0} to {1}. Upgrading user settings", Settings.Default.ApplicationVersion, version);
+                s_log.DebugFormat("Application version changed from {0} to {1}. Upgrading user settings", Properties.Settings.Default.ApplicationVersion, version);
 
-                Settings.Default.Upgrade();
-                Settings.Default.ApplicationVersion = currentVersion;
-                Settings.Default.Save();
+                Properties.Settings.Default.Upgrade();
+                Properties.Settings.Default.ApplicationVersion = currentVersion;
+                Properties.Settings.Default.Save();
             }
         }
 
@@ -142,7 +142,7 @@ namespace JalbeLio
         public static void RemoveClickOnce()
         {
             ClickOnceUninstaller.UninstallInfo oldVersions =
-                    ClickOnceUninstaller.UninstallInfo.Find(Settings.Default.AppName);
+                    ClickOnceUninstaller.UninstallInfo.Find(Properties.Settings.Default.AppName);
 
             // Find gives null when nothing is installed under this name.
             if (oldVersions != null)
@@ -155,8 +155,8 @@ namespace JalbeLio
         // ----------------------------------------------------------------------
         private static void SaveSoftwareUpdateCheckTimestamp()
         {
-            Settings.Default.last_software_update = DateTime.Now;
-            Settings.Default.Save();
+            Properties.Settings.Default.last_software_update = DateTime.Now;
+            Properties.Settings.Default.Save();
         }
     }
 }
