@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace JalbeLio.Tests
+{
+    /// <summary>
+    /// Software update from the program (job 15) and the old ClickOnce install removed at start (job 1).
+    /// </summary>
+    [Collection("backend")]
+    public class UpdateCheckerTests
+    {
+        private const string UninstallPath = @"Software\Microsoft\Windows\CurrentVersion\Uninstall";
+
+        public UpdateCheckerTests(BackendFixture backend)
+        {
+        }
+
+        [Fact]
+        public void ManualCheckWithTheCurrentVersionShowsNoUpdatesNotice()
+        {
+            // The back-end's feed has the program's own version.
+            CloseNotifiers();
+            Properties.Settings.Default.last_software_update = DateTime.MinValue;
+
+            Assert.Empty(CloseMessageBoxes(() => new UpdateChecker().CheckForUpdates(true)));
+
+            Assert.Equal(1, CloseNotifiers());
+            Assert.NotEqual(DateTime.MinValue, Properties.Settings.Default.last_software_update);
+        }
+
+        [Fact]
+        public void UnreachableFeedShowsFailedToDownload()
+        {
+            var settings = Properties.Settings.Default;
+            object feed = settings["VersionXmlUrl"];
+            CloseNotifiers();
+            settings.last_software_update = DateTime.MinValue;
+            settings["VersionXmlUrl"] = "http://localhost:1/updates/version.xml";
+            try
+            {
+                Assert.Equal(new[] { "Failed to download update." }, CloseMessageBoxes(() => new UpdateChecker().CheckForUpdates(true)));
+            }
+            finally
+            {
+                settings["VersionXmlUrl"] = feed;
+            }
+
+            // A manual check still ends with the notice; the failed check is not saved as a check.
+            Assert.Equal(1, CloseNotifiers());
+            Assert.Equal(DateTime.MinValue, settings.last_software_update);
+        }
+
+        [Fact]
+        public void RemoveClickOnceRemovesOnlyTheOldClickOnceEntry()
+        {
+            // Mono keeps registry key names in lower case.
+            string clickOnce = "test-clickonce-" + Guid.NewGuid().ToString("N");
+            string msi = "{" + Guid.NewGuid() + "}";
+            AddUninstallEntry(clickOnce, "rundll32.exe dfshim.dll,ShArpMaintain AOA Presentation.application, Culture=neutral, PublicKeyToken=0000000000000000, processorArchitecture=msil");
+            AddUninstallEntry(msi, "MsiExec.exe /X" + msi);
+            try
+            {
+                UpdateChecker.RemoveClickOnce();
+
+                using (RegistryKey uninstall = Registry.CurrentUser.OpenSubKey(UninstallPath))
+                {
+                    Assert.DoesNotContain(clickOnce, uninstall.GetSubKeyNames());
+                    Assert.Contains(msi, uninstall.GetSubKeyNames());
+                }
+            }
+            finally
+            {
+                using (RegistryKey uninstall = Registry.CurrentUser.OpenSubKey(UninstallPath, true))
+                {
+                    uninstall.DeleteSubKeyTree(clickOnce, false);
+                    uninstall.DeleteSubKeyTree(msi, false);
+                }
+            }
+        }
+
+        private static void AddUninstallEntry(string name, string uninstallString)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(UninstallPath + "\\" + name))
+            {
+                key.SetValue("DisplayName", "AOA Presentation");
+                key.SetValue("UninstallString", uninstallString);
+            }
+        }
+
+        /// <summary>
+        /// Closes the open TaskbarNotifier windows and returns how many there were.
+        /// </summary>
+        private static int CloseNotifiers()
+        {
+            List<TaskbarNotifier> notifiers = Application.OpenForms.OfType<TaskbarNotifier>().ToList();
+            notifiers.ForEach(notifier => notifier.Close());
+            return notifiers.Count;
+        }
+
+        /// <summary>
+        /// Runs action and returns the text of every message box it showed. MessageBox.Show blocks in its own
+        /// message loop, where a timer of this thread reads and closes each box (Mono's MessageBox is a Form
+        /// that keeps its text in msgbox_text).
+        /// </summary>
+        private static List<string> CloseMessageBoxes(Action action)
+        {
+            var messages = new List<string>();
+            var closed = new List<Form>();
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.OfType<Form>().Where(form => form.GetType().Name == "MessageBoxForm").Except(closed).ToList())
+                    {
+                        messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                        closed.Add(box);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return messages;
+        }
+    }
+}
