@@ -12,6 +12,7 @@ namespace JalbeLio
         private System.Windows.Forms.ToolStripMenuItem AOASettings;
         public System.Windows.Forms.Timer Userrefresh_timer;
         public System.Windows.Forms.Timer Trefresh;
+        private System.Windows.Forms.ToolStripMenuItem CheckForUpdates;
         private System.Windows.Forms.ToolStripMenuItem AboutAOAPresentation;
         private System.Windows.Forms.ToolStripMenuItem displaySetting;
         private System.Windows.Forms.ToolStripMenuItem startOnBootToolStripMenuItem;
@@ -35,6 +36,7 @@ namespace JalbeLio
             this.AOASettings = new System.Windows.Forms.ToolStripMenuItem();
             this.displaySetting = new System.Windows.Forms.ToolStripMenuItem();
             this.startOnBootToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.CheckForUpdates = new System.Windows.Forms.ToolStripMenuItem();
             this.AboutAOAPresentation = new System.Windows.Forms.ToolStripMenuItem();
             this.Logout_Exit = new System.Windows.Forms.ToolStripMenuItem();
             this.AOA_notify = new System.Windows.Forms.NotifyIcon(this.components);
@@ -51,6 +53,7 @@ namespace JalbeLio
             this.PointOfSale,
             this.Configuration,
             this.AOASettings,
+            this.CheckForUpdates,
             this.AboutAOAPresentation,
             this.Logout_Exit});
             this.AOATrayMenu.Name = "sytemtraymenu";
@@ -96,6 +99,13 @@ namespace JalbeLio
             this.startOnBootToolStripMenuItem.Size = new System.Drawing.Size(247, 22);
             this.startOnBootToolStripMenuItem.Text = "Restart If Up When PC Shut Down";
             this.startOnBootToolStripMenuItem.Click += new System.EventHandler(this.startOnBootToolStripMenuItem_Click);
+            // 
+            // CheckForUpdates
+            // 
+            this.CheckForUpdates.Name = "CheckForUpdates";
+            this.CheckForUpdates.Size = new System.Drawing.Size(220, 22);
+            this.CheckForUpdates.Text = "Check for Updates";
+            this.CheckForUpdates.Click += new System.EventHandler(this.Check_for_Updates_Click);
             // 
             // AboutAOAPresentation
             // 
