@@ -13,3 +13,32 @@ namespace JalbeLio
         public SavePasswordStatusMessage result { get; set; }
     }
 }
+
+namespace JalbeLio
+{
+    /// <summary>
+    /// Request of the LoginAuthenticate call.
+    /// </summary>
+    public class LoginAuthenticate
+    {
+        public string userName { get; set; }
+        public string userPass { get; set; }
+    }
+    public class LoginAuthenticateResult
+    {
+        public string result { get; set; }
+    }
+
+    /// <summary>
+    /// Request of the dlrSecuredAuthenticateLink call.
+    /// </summary>
+    public class dlrSecuredAuthenticateLink
+    {
+        public string userID { get; set; }
+        public string pageType { get; set; }
+    }
+    public class RestAPIResult
+    {
+        public string result { get; set; }
+    }
+}

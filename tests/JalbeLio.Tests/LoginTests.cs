@@ -1,0 +1,193 @@
+using CefSharp.WinForms;
+using JalbeLio.aoabroadcast;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace JalbeLio.Tests
+{
+    /// <summary>
+    /// Login (job 2) and dlrSecured sign-in (job 3) through the login window, Helper and the
+    /// dashboard web-service client, against the back-end stand-in.
+    /// </summary>
+    [Collection("backend")]
+    public class LoginTests
+    {
+        private const BindingFlags c_private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        public LoginTests(BackendFixture backend)
+        {
+            Presentation.frm_main = Presentation.frm_main ?? new PresentationMain();
+            if (Presentation.frm_PointOfSale != null)
+            {
+                Presentation.frm_main.PointOfSale_Closed(null, EventArgs.Empty);
+            }
+        }
+
+        [Fact]
+        public void LoginButton_GoodLogin_StoresCredentialsAndOpensPresentationForUser()
+        {
+            using (var form = LoginWindow("sales1", "pass1"))
+            {
+                Assert.Empty(Click(form, "btn_submit_Click"));
+            }
+
+            Assert.True(Presentation.IsLoggedIn);
+            Assert.Equal("D100", Presentation.DealershipID);
+            Assert.Equal(new[] { "sales1", "pass1", "D100" }, new AOADetailsWriter().GetDecryptedText().Take(3));
+            Assert.StartsWith(BackendFixture.Prefix + "presentation/Login/Login?username=sales1&password=pass1",
+                BrowserAddress(Presentation.frm_PointOfSale));
+        }
+
+        [Theory]
+        [InlineData("sales1", "wrong", "UserID or Password combination is wrong")]
+        [InlineData("nobody", "pass1", "UserID or Password combination is wrong")]
+        [InlineData("inactive1", "pass2", "Credentials are marked as Inactive.\r\nContact your Security Manager.")]
+        public void LoginButton_RejectedLogin_ShowsMessageAndStaysLoggedOut(string user, string password, string message)
+        {
+            using (var form = LoginWindow(user, password))
+            {
+                Assert.Equal(new[] { message }, Click(form, "btn_submit_Click"));
+                Assert.True(form.Visible);
+            }
+            Assert.False(Presentation.IsLoggedIn);
+            Assert.Null(Presentation.frm_PointOfSale);
+        }
+
+        [Theory]
+        [InlineData("", "pass1", "Please enter UserID :")]
+        [InlineData("sales1", "", "Please enter Password :")]
+        public void LoginButton_EmptyField_AsksForIt(string user, string password, string message)
+        {
+            using (var form = LoginWindow(user, password))
+            {
+                Assert.Equal(new[] { message }, Click(form, "btn_submit_Click"));
+            }
+        }
+
+        [Fact]
+        public void DlrSecuredButton_SecuredUser_OpensPresentationAtReturnedLink()
+        {
+            using (var form = LoginWindow("secure1", ""))
+            {
+                Assert.Empty(Click(form, "btn_dlrSecured_Click"));
+            }
+
+            Assert.Equal("secure1", Presentation.UserName);
+            Assert.Equal(Helper.GetDlrSecuredAuthenticateLink("secure1"), BrowserAddress(Presentation.frm_PointOfSale));
+        }
+
+        [Fact]
+        public void DlrSecuredButton_OldLoginUser_SaysNotDlrSecured()
+        {
+            using (var form = LoginWindow("sales1", ""))
+            {
+                Assert.Equal(new[] { "User is not a dlrSecured user. Please type in a dlrSecured user before clicking the dlrSecured button." },
+                    Click(form, "btn_dlrSecured_Click"));
+            }
+            Assert.Null(Presentation.frm_PointOfSale);
+        }
+
+        [Theory]
+        [InlineData("secure1", "{prefix}presentation/dlrSecured?userID=secure1&pageType=Sales")]
+        [InlineData("sales1", "OldLogin")]
+        [InlineData("nobody", "Failed")]
+        public void GetDlrSecuredAuthenticateLink_AnswersByUserKind(string user, string expected)
+        {
+            Assert.Equal(expected.Replace("{prefix}", BackendFixture.Prefix), Helper.GetDlrSecuredAuthenticateLink(user));
+        }
+
+        [Fact]
+        public void GetDlrSecuredAuthenticateLink_ServerDown_ReturnsEmpty()
+        {
+            WithSetting("APIURL", "http://localhost:1/api",
+                () => Assert.Equal(string.Empty, Helper.GetDlrSecuredAuthenticateLink("secure1")));
+        }
+
+        [Theory]
+        [InlineData("sales1", "pass1", true, "D100")]
+        [InlineData("secure1", "pass3", true, "D200")]
+        [InlineData("sales1", "wrong", false, null)]
+        [InlineData("inactive1", "pass2", false, null)]
+        public void DashboardLoginDetails_ReportStatusAndDealership(string user, string password, bool status, string dealership)
+        {
+            using (var service = new AOADashBoardInfoService())
+            {
+                LoginData data = service.GetPresentationLoginDetails(user, password);
+                Assert.Equal(status, data.LoginStatus);
+                Assert.Equal(dealership, data.LoginStatus ? data.DealershipId : null);
+            }
+        }
+
+        [Theory]
+        [InlineData("D100", "2026-12-01", true)]
+        [InlineData("D100", "2026-12-02", false)]
+        [InlineData("D200", "2026-12-01", false)]
+        public void CheckVehicleSalesData_FindsDealerSalesOnDate(string dealership, string date, bool found)
+        {
+            Assert.Equal(found, Helper.CheckVehicleSalesData(dealership, DateTime.Parse(date)));
+        }
+
+        [Fact]
+        public void CheckVehicleSalesData_ServiceDown_ReturnsFalse()
+        {
+            WithSetting("AoaDashboard_aoabroadcast_AOADashBoardInfoService", "http://localhost:1/dashboard/AOADashBoardInfoService.asmx",
+                () => Assert.False(Helper.CheckVehicleSalesData("D100", new DateTime(2026, 12, 1))));
+        }
+
+        private static Configuration LoginWindow(string user, string password)
+        {
+            var form = new Configuration();
+            ((TextBox)typeof(Configuration).GetField("txtUserName", c_private).GetValue(form)).Text = user;
+            ((TextBox)typeof(Configuration).GetField("txtPwd", c_private).GetValue(form)).Text = password;
+            return form;
+        }
+
+        /// <summary>
+        /// Runs a button handler of the login window; message boxes it shows (Mono's MessageBox is a
+        /// form) are read and closed from a timer. Returns their texts.
+        /// </summary>
+        private static List<string> Click(Configuration form, string handler)
+        {
+            var messages = new List<string>();
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        messages.Add((string)box.GetType().GetField("msgbox_text", c_private).GetValue(box));
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                typeof(Configuration).GetMethod(handler, c_private).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            return messages;
+        }
+
+        private static string BrowserAddress(Control root)
+        {
+            return root.Controls.OfType<ChromiumWebBrowser>().Select(b => b.Address).FirstOrDefault()
+                ?? root.Controls.Cast<Control>().Select(BrowserAddress).FirstOrDefault(a => a != null);
+        }
+
+        private static void WithSetting(string name, string value, Action test)
+        {
+            var settings = Properties.Settings.Default;
+            object saved = settings[name];
+            settings[name] = value;
+            try
+            {
+                test();
+            }
+            finally
+            {
+                settings[name] = saved;
+            }
+        }
+    }
+}
