@@ -169,6 +169,7 @@ namespace JalbeLio.Business
                 _monitorInterface.Stop();
                 // Lets ShowScreenCover put the cover back on the target once mirroring is off.
                 ShowScreenCover();
+                DisplaySettingChanged?.Invoke(this, new MirroringEventArgs(IsMirrored()));
                 return true;
             }
 
@@ -205,6 +206,7 @@ namespace JalbeLio.Business
                 }
             }
 
+            DisplaySettingChanged?.Invoke(this, new MirroringEventArgs(IsMirrored()));
             return true;
         }
         #endregion
