@@ -23,5 +23,14 @@ namespace AOAPresentationForm
         }
 
         public TitleBar TitleBar { get; private set; }
+
+        /// <summary>
+        /// Windows keeps a form within its MinimumSize when its size is set in code; Mono does not,
+        /// so the base does it (the login window sets a Width below its MinimumSize).
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, System.Math.Max(width, MinimumSize.Width), System.Math.Max(height, MinimumSize.Height), specified);
+        }
     }
 }
