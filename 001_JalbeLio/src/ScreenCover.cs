@@ -116,6 +116,16 @@ namespace JalbeLio
             base.OnVisibleChanged(e);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _timer.Dispose();
+                _image?.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void timer_Tick(object sender, EventArgs e)
         {
             if (_monitorInterface.Mirrored)
