@@ -247,13 +247,13 @@ namespace JalbeLio.Business
         }
 
         /// <summary>
-        /// Key form for ScreenCoverFolders entries: upper case with back-slashes, e.g.
+        /// Key form for ScreenCoverFolders entries: upper case (where paths ignore case: Windows) with back-slashes, e.g.
         /// "c:/Covers/a" becomes "C:\COVERS\A". Entries must be stored this way for Contains to
         /// match. Throws on null.
         /// </summary>
         public static string FormatPathForHash(string unformattedPath)
         {
-            return unformattedPath.ToUpperInvariant().Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+            return (Path.DirectorySeparatorChar == '\\' ? unformattedPath.ToUpperInvariant() : unformattedPath).Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
         }
 
         /// <summary>
