@@ -12,7 +12,7 @@ namespace JalbeLio.Tests
     {
         public static readonly string Prefix = "http://localhost:" + (Environment.GetEnvironmentVariable("AOA_BACKEND_PORT") ?? "5080") + "/";
         public readonly string DataDir = Path.Combine(Path.GetTempPath(), "aoa-backend-" + Guid.NewGuid().ToString("N"));
-        private readonly Backend.BackendServer _server;
+        public readonly Backend.BackendServer Server;
 
         public BackendFixture()
         {
@@ -29,13 +29,13 @@ namespace JalbeLio.Tests
             settings["AoaPresentation_AssetsURL"] = Prefix + "assets/";
             settings["VersionXmlUrl"] = Prefix + "updates/version.xml";
             settings["AoaDashboard_aoabroadcast_AOADashBoardInfoService"] = Prefix + "dashboard/AOADashBoardInfoService.asmx";
-            _server = new Backend.BackendServer(Prefix, DataDir);
-            _server.Start();
+            Server = new Backend.BackendServer(Prefix, DataDir);
+            Server.Start();
         }
 
         public void Dispose()
         {
-            _server.Dispose();
+            Server.Dispose();
             Directory.Delete(DataDir, true);
         }
     }

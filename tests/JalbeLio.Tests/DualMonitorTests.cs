@@ -96,7 +96,7 @@ namespace JalbeLio.Tests
                 enable.Checked = true;
                 delay.Text = "ab";
                 Assert.Equal(new[] { "For Slideshow Delay option please enter integer value within range [1 to 99] seconds" },
-                    MessagesShownBy(apply.PerformClick));
+                    MessageBoxes.ShownBy(apply.PerformClick));
                 Assert.Equal("3", delay.Text);
                 Assert.Equal(1, Properties.Settings.Default.slideshow_delay);
 
@@ -247,27 +247,6 @@ namespace JalbeLio.Tests
         private static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
-        }
-
-        // Runs the action, closing each message box it shows (under Mono a MessageBoxForm with the
-        // text in msgbox_text); returns their texts.
-        private static List<string> MessagesShownBy(Action action)
-        {
-            var texts = new List<string>();
-            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
-            {
-                timer.Tick += (sender, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(x => x.Visible && x.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                        box.Close();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return texts;
         }
     }
 }

@@ -147,26 +147,11 @@ namespace JalbeLio.Tests
         }
 
         /// <summary>
-        /// Runs a button handler of the login window; message boxes it shows (Mono's MessageBox is a
-        /// form) are read and closed from a timer. Returns their texts.
+        /// Runs a button handler of the login window; returns the texts of the message boxes it shows.
         /// </summary>
         private static List<string> Click(Configuration form, string handler)
         {
-            var messages = new List<string>();
-            using (var timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        messages.Add((string)box.GetType().GetField("msgbox_text", c_private).GetValue(box));
-                        box.Close();
-                    }
-                };
-                timer.Start();
-                typeof(Configuration).GetMethod(handler, c_private).Invoke(form, new object[] { null, EventArgs.Empty });
-            }
-            return messages;
+            return MessageBoxes.ShownBy(() => typeof(Configuration).GetMethod(handler, c_private).Invoke(form, new object[] { null, EventArgs.Empty }));
         }
 
         private static string BrowserAddress(Control root)

@@ -66,13 +66,16 @@ namespace JalbeLio.Tests
         [Fact]
         public void CheckForUpdatesWithoutANewerVersionShowsTheNoUpdatesNotice()
         {
+            Properties.Settings.Default.last_software_update = DateTime.MinValue;
             using (var main = new PresentationMain())
             {
-                Assert.Empty(MessagesShownBy(() => Item(main.AOA_notify.ContextMenuStrip.Items, "Check for Updates").PerformClick()));
+                Assert.Empty(MessageBoxes.ShownBy(() => Item(main.AOA_notify.ContextMenuStrip.Items, "Check for Updates").PerformClick()));
                 var notice = Application.OpenForms.OfType<TaskbarNotifier>().Single();
                 Assert.Contains(notice.Controls.Cast<Control>(), c => c.Text == "No updates available.");
                 notice.Close();
             }
+            // The feed (the back-end's, at the program's own version) was read: the check is saved.
+            Assert.NotEqual(DateTime.MinValue, Properties.Settings.Default.last_software_update);
         }
 
         [Theory]
@@ -128,7 +131,7 @@ namespace JalbeLio.Tests
                 {
                     Presentation.frm_main = main;
                     var message = Message.Create(main.Handle, NativeMethods.WM_SHOWME, IntPtr.Zero, IntPtr.Zero);
-                    Assert.Empty(MessagesShownBy(() => typeof(PresentationMain).GetMethod("WndProc", Private).Invoke(main, new object[] { message })));
+                    Assert.Empty(MessageBoxes.ShownBy(() => typeof(PresentationMain).GetMethod("WndProc", Private).Invoke(main, new object[] { message })));
 
                     Assert.True(Properties.Settings.Default.last_software_update > DateTime.Now.AddMinutes(-1));
                     Assert.NotNull(Presentation.frm_PointOfSale);
@@ -167,37 +170,10 @@ namespace JalbeLio.Tests
                 dialog.Controls.Find("txtUserName", true)[0].Text = user;
                 dialog.Controls.Find("txtPwd", true)[0].Text = pass;
                 dialog.Controls.Find("txtNewPwd", true)[0].Text = newPass;
-                var messages = MessagesShownBy(() => ((Button)dialog.Controls.Find("btnSave", true)[0]).PerformClick());
+                var messages = MessageBoxes.ShownBy(() => ((Button)dialog.Controls.Find("btnSave", true)[0]).PerformClick());
                 closed = !dialog.Visible;
                 return messages;
             }
-        }
-
-        /// <summary>
-        /// Runs the action and closes each message box it shows (under Mono a form with the text in
-        /// the field msgbox_text), returning their texts.
-        /// </summary>
-        private static List<string> MessagesShownBy(Action action)
-        {
-            var texts = new List<string>();
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (sender, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    {
-                        var text = form.GetType().GetField("msgbox_text", Private);
-                        if (text != null && form.Visible)
-                        {
-                            texts.Add((string)text.GetValue(form));
-                            form.Close();
-                        }
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return texts;
         }
 
         private static string Login(string user, string pass)

@@ -21,19 +21,6 @@ namespace JalbeLio.Tests
         }
 
         [Fact]
-        public void ManualCheckWithTheCurrentVersionShowsNoUpdatesNotice()
-        {
-            // The back-end's feed has the program's own version.
-            CloseNotifiers();
-            Properties.Settings.Default.last_software_update = DateTime.MinValue;
-
-            Assert.Empty(CloseMessageBoxes(() => new UpdateChecker().CheckForUpdates(true)));
-
-            Assert.Equal(1, CloseNotifiers());
-            Assert.NotEqual(DateTime.MinValue, Properties.Settings.Default.last_software_update);
-        }
-
-        [Fact]
         public void UnreachableFeedShowsFailedToDownload()
         {
             var settings = Properties.Settings.Default;
@@ -43,7 +30,7 @@ namespace JalbeLio.Tests
             settings["VersionXmlUrl"] = "http://localhost:1/updates/version.xml";
             try
             {
-                Assert.Equal(new[] { "Failed to download update." }, CloseMessageBoxes(() => new UpdateChecker().CheckForUpdates(true)));
+                Assert.Equal(new[] { "Failed to download update." }, MessageBoxes.ShownBy(() => new UpdateChecker().CheckForUpdates(true)));
             }
             finally
             {
@@ -100,32 +87,6 @@ namespace JalbeLio.Tests
             List<TaskbarNotifier> notifiers = Application.OpenForms.OfType<TaskbarNotifier>().ToList();
             notifiers.ForEach(notifier => notifier.Close());
             return notifiers.Count;
-        }
-
-        /// <summary>
-        /// Runs action and returns the text of every message box it showed. MessageBox.Show blocks in its own
-        /// message loop, where a timer of this thread reads and closes each box (Mono's MessageBox is a Form
-        /// that keeps its text in msgbox_text).
-        /// </summary>
-        private static List<string> CloseMessageBoxes(Action action)
-        {
-            var messages = new List<string>();
-            var closed = new List<Form>();
-            using (var timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += delegate
-                {
-                    foreach (Form box in Application.OpenForms.OfType<Form>().Where(form => form.GetType().Name == "MessageBoxForm").Except(closed).ToList())
-                    {
-                        messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
-                        closed.Add(box);
-                        box.Close();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return messages;
         }
     }
 }
