@@ -195,7 +195,7 @@ class Child { static void Main() {
     " + body + @"
 } }";
             var options = new CompilerParameters(new[] { "System.dll", "System.Configuration.dll", "System.Windows.Forms.dll" }, exe) { GenerateExecutable = true };
-            Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(options, source).Errors.Cast<CompilerError>().Where(e => !e.IsWarning));
+            Assert.DoesNotContain(new CSharpCodeProvider().CompileAssemblyFromSource(options, source).Errors.Cast<CompilerError>(), e => !e.IsWarning);
 
             var child = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             var output = child.StandardOutput.ReadToEnd();
