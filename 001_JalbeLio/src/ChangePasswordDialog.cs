@@ -8,16 +8,6 @@ using Newtonsoft.Json;
 namespace JalbeLio
 {
     /// <summary>
-    /// Request body of the save-password REST call (sent under "args").
-    /// </summary>
-    public class SavePassword
-    {
-        public string userName { get; set; }
-        public string userPass { get; set; }
-        public string newPass { get; set; }
-    }
-
-    /// <summary>
     /// Changes a user's password through the REST API. Opened from the login window's "Change Password" link.
     /// </summary>
     public class ChangePasswordDialog : Form

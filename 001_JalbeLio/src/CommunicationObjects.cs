@@ -41,4 +41,14 @@ namespace JalbeLio
     {
         public string result { get; set; }
     }
+
+    /// <summary>
+    /// Request body of the save-password REST call (sent under "args").
+    /// </summary>
+    public class SavePassword
+    {
+        public string userName { get; set; }
+        public string userPass { get; set; }
+        public string newPass { get; set; }
+    }
 }
