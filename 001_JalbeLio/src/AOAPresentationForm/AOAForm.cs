@@ -32,5 +32,17 @@ namespace AOAPresentationForm
         {
             base.SetBoundsCore(x, y, System.Math.Max(width, MinimumSize.Width), System.Math.Max(height, MinimumSize.Height), specified);
         }
+
+        /// <summary>
+        /// Windows scales MinimumSize and MaximumSize with the form when it scales to its font; Mono does not,
+        /// so a width set in code (Settings and the login window set 127) would cut off the scaled controls.
+        /// </summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            Size min = MinimumSize, max = MaximumSize;
+            base.ScaleControl(factor, specified);
+            MaximumSize = new Size((int)System.Math.Round(max.Width * factor.Width), (int)System.Math.Round(max.Height * factor.Height));
+            MinimumSize = new Size((int)System.Math.Round(min.Width * factor.Width), (int)System.Math.Round(min.Height * factor.Height));
+        }
     }
 }
