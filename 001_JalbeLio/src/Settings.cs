@@ -469,7 +469,7 @@ namespace JalbeLio
           if (selected_cover is KeyValuePair<string, string>)
           {
             if (string.Compare(((KeyValuePair<string, string>)selected_cover).Value,
-              folder, true) == 0) break;
+              Path.GetDirectoryName(folder), true) == 0) break;
           }
         }
 

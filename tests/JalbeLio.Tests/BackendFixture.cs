@@ -23,14 +23,21 @@ namespace JalbeLio.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
+            PointSettingsHere();
+            // The settings are read again after a Reload (DualMonitor.Load): point them here again.
+            JalbeLio.Properties.Settings.Default.SettingsLoaded += (sender, e) => PointSettingsHere();
+            Server = new Backend.BackendServer(Prefix, DataDir);
+            Server.Start();
+        }
+
+        private static void PointSettingsHere()
+        {
             var settings = JalbeLio.Properties.Settings.Default;
             settings["APIURL"] = Prefix + "api";
             settings["AoaPresentation_V5Url"] = Prefix + "presentation";
             settings["AoaPresentation_AssetsURL"] = Prefix + "assets/";
             settings["VersionXmlUrl"] = Prefix + "updates/version.xml";
             settings["AoaDashboard_aoabroadcast_AOADashBoardInfoService"] = Prefix + "dashboard/AOADashBoardInfoService.asmx";
-            Server = new Backend.BackendServer(Prefix, DataDir);
-            Server.Start();
         }
 
         public void Dispose()

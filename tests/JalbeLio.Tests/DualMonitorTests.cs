@@ -29,6 +29,7 @@ namespace JalbeLio.Tests
             SaveImage("b.png", Color.Blue);
             Properties.Settings.Default.slideshow_delay = 1;
             Properties.Settings.Default.use_screen_cover_slideshow_zoom = true;
+            Properties.Settings.Default.Save();
         }
 
         public void Dispose()
@@ -81,7 +82,7 @@ namespace JalbeLio.Tests
         }
 
         [Fact]
-        public void DisplaySettingsApplySavesAndCancelLeavesTheChangeUnsaved()
+        public void DisplaySettingsApplySavesAndCancelReloadsTheSavedState()
         {
             Presentation.dualMonitor = Make(new UserSettings { MirrorSourceHashKey = _monitors[0].TargetId.ToString() });
             using (var form = new Settings())
@@ -104,11 +105,11 @@ namespace JalbeLio.Tests
                 apply.PerformClick();
                 Assert.Equal(5, Properties.Settings.Default.slideshow_delay);
 
-                // The boxes write into the settings in memory; Cancel does not save them (a new
-                // Settings reads the file).
+                // The boxes write into the settings in memory; Cancel reloads the saved state.
                 enable.Checked = false;
                 Find<Button>(form, "btn_Cancel").PerformClick();
                 Assert.False(form.Visible);
+                Assert.True(Presentation.dualMonitor.Enable);
                 Assert.True(new Properties.Settings().DualMonitorSettings.DualMonitorEnabled);
             }
         }
@@ -143,7 +144,7 @@ namespace JalbeLio.Tests
             dualMonitor.RegisterScreenCoverImportFolder(Path.Combine(_covers, "a.png"));
             dualMonitor.RegisterScreenCoverImportFolder(Path.Combine(_covers, "b.png"));
             dualMonitor.RegisterScreenCoverImportFolder(Path.Combine(defaultFolder, "x.png"));
-            Assert.Equal(new[] { "/old", _covers }.Select(DualMonitor.FormatPathForHash), saved.ScreenCoverFolders);
+            Assert.Equal(new[] { "/old", _covers }.Select(DualMonitor.FormatPathForHash), Properties.Settings.Default.DualMonitorSettings.ScreenCoverFolders);
 
             Assert.False(dualMonitor.DeRegisterScreenCoverImportFolder(Path.Combine(defaultFolder, "x.png")));
             Assert.True(dualMonitor.DeRegisterScreenCoverImportFolder(_covers));
@@ -161,7 +162,7 @@ namespace JalbeLio.Tests
 
             Assert.Equal(_monitors[0].AdapterId, dualMonitor.MirrorSource.AdapterId);
             Assert.Null(dualMonitor.MirrorTarget);
-            Assert.Equal("", saved.MirrorTargetHashKey);
+            Assert.Equal("", Properties.Settings.Default.DualMonitorSettings.MirrorTargetHashKey);
         }
 
         [Fact]
@@ -202,6 +203,7 @@ namespace JalbeLio.Tests
         private DualMonitor Make(UserSettings saved)
         {
             Properties.Settings.Default.DualMonitorSettings = saved;
+            Properties.Settings.Default.Save();
             var dualMonitor = new DualMonitor();
             GC.SuppressFinalize(dualMonitor);
             _made.Add(dualMonitor);

@@ -131,10 +131,16 @@ namespace JalbeLio.Tests
         [Fact]
         public void TrayShowsHidesAndShowsThePresentationAgain()
         {
-            Presentation.UserName = "sales1";
-            Presentation.PassWord = "pass1";
             var item = Presentation.frm_main.PointOfSale;
 
+            // Not logged in: no presentation, the login window instead.
+            item.PerformClick();
+            Assert.Null(Presentation.frm_PointOfSale);
+            Assert.True(Presentation.frm_Configuration.Visible);
+
+            Presentation.UserName = "sales1";
+            Presentation.PassWord = "pass1";
+            Presentation.IsLoggedIn = true;
             item.PerformClick();
             Assert.Equal(V5 + "/Login/Login?username=sales1&password=pass1&rememberme=true", Address());
             Assert.True(Presentation.frm_PointOfSale.Visible);

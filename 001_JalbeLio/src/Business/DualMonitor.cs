@@ -553,11 +553,12 @@ namespace JalbeLio.Business
 
         public bool Load()
         {
-            // Monitors are read before the settings are dropped. Clearing _saveSettings makes
-            // AssertSettingsRead read them again.
+            // Monitors are read before the settings are dropped. Clearing _saveSettings and
+            // reloading the stored settings makes AssertSettingsRead read the saved state again.
             var oldValue = _saveSettings;
             var monitors = _monitorInterface.GetMonitors();
             _saveSettings = null;
+            Properties.Settings.Default.Reload();
 
             AssertSettingsRead();
 
