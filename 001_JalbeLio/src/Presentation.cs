@@ -144,6 +144,8 @@ namespace JalbeLio
             try
             {
                 ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
+                // Under Mono the settings provider keeps its own user.config: reading a setting checks that one too.
+                var version = Properties.Settings.Default.ApplicationVersion;
             }
             catch (ConfigurationErrorsException ex)
             {

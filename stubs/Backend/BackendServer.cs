@@ -1,6 +1,6 @@
 // Stand-in for the dealer's servers (the REST API, the dashboard web service, the web presentation
 // and the update feed), which cannot be reached here. It answers from the files in its data folder:
-// users.json, sales.json, feed.json and the installer under updates/.
+// users.json, sales.json, feed.json and the installer under updates/ (the installer stand-in, copied there by the build).
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
