@@ -1,4 +1,3 @@
-using CefSharp.WinForms;
 using JalbeLio.aoabroadcast;
 using System;
 using System.Collections.Generic;
@@ -39,7 +38,7 @@ namespace JalbeLio.Tests
             Assert.Equal("D100", Presentation.DealershipID);
             Assert.Equal(new[] { "sales1", "pass1", "D100" }, new AOADetailsWriter().GetDecryptedText().Take(3));
             Assert.StartsWith(BackendFixture.Prefix + "presentation/Login/Login?username=sales1&password=pass1",
-                BrowserAddress(Presentation.frm_PointOfSale));
+                PresentationMainTests.Address());
         }
 
         [Theory]
@@ -77,7 +76,7 @@ namespace JalbeLio.Tests
             }
 
             Assert.Equal("secure1", Presentation.UserName);
-            Assert.Equal(Helper.GetDlrSecuredAuthenticateLink("secure1"), BrowserAddress(Presentation.frm_PointOfSale));
+            Assert.Equal(Helper.GetDlrSecuredAuthenticateLink("secure1"), PresentationMainTests.Address());
         }
 
         [Fact]
@@ -152,12 +151,6 @@ namespace JalbeLio.Tests
         private static List<string> Click(Configuration form, string handler)
         {
             return MessageBoxes.ShownBy(() => typeof(Configuration).GetMethod(handler, c_private).Invoke(form, new object[] { null, EventArgs.Empty }));
-        }
-
-        private static string BrowserAddress(Control root)
-        {
-            return root.Controls.OfType<ChromiumWebBrowser>().Select(b => b.Address).FirstOrDefault()
-                ?? root.Controls.Cast<Control>().Select(BrowserAddress).FirstOrDefault(a => a != null);
         }
 
         private static void WithSetting(string name, string value, Action test)

@@ -212,7 +212,8 @@ class Child { static void Main() {
 
         private static string V5 => Properties.Settings.Default.AoaPresentation_V5Url;
 
-        private static string Address()
+        /// <summary>The address the open presentation window's browser shows (null: none open).</summary>
+        internal static string Address()
         {
             return Presentation.frm_PointOfSale?.Controls.OfType<ChromiumWebBrowser>().Single().Address;
         }
