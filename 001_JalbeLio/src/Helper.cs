@@ -173,10 +173,9 @@ namespace JalbeLio
             catch (Exception ex)
             {
                 s_log.ErrorFormat("Error occurred when calling RestAPI. Url: {0} Exception: {1}", url, ex.ToString());
+                strSencurelink = "Failed";
             }
 
-            // Returns string.Empty when the request, the write or the deserialization throws, so
-            // callers cannot tell a failure from an empty link.
             return strSencurelink;
         }
     }

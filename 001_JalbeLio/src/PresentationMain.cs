@@ -423,11 +423,6 @@ namespace JalbeLio
         {
             if ( PointOfSale.Text == "Show Presentation" )
             {
-                if ( !Presentation.IsLoggedIn && Presentation.frm_PointOfSale == null )
-                {
-                    PointOfSale_Click(sender, e); // not logged in: the balloon and the login window
-                    return;
-                }
                 if ( Presentation.frm_PointOfSale == null )
                 {
                     var autoLoginUrl = Properties.Settings.Default.AoaPresentation_V5Url + "/Login/Login?username=" +

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using AOAMonitorInterface;
+using CefSharp.WinForms;
 using JalbeLio.Business;
 using ProtoBuf;
 using Solravik.AutoUpdater.Util;
@@ -56,29 +57,50 @@ namespace JalbeLio.Tests
             Assert.True(WaitFor(() => PixelAt(_monitors[1].Bounds) == Color.Blue.ToArgb()));
         }
 
+        // Job 10: the page's StartConfiguration mirrors the main monitor, its ShowFinanceQuery brings the cover back.
         [Fact]
-        public void MirroringShowsTheMainMonitorOnTheCustomerMonitorAndThenBringsTheCoverBack()
+        public void ThePagesStartConfigurationMirrorsTheMainMonitorAndShowFinanceQueryBringsTheCoverBack()
         {
-            var dualMonitor = Make(CoverSettings());
+            var dualMonitor = Presentation.dualMonitor = Make(CoverSettings());
             var changes = new List<bool>();
             dualMonitor.DisplaySettingChanged += (sender, e) => changes.Add(e.IsMirrored);
-            var center = Center(_monitors[0].Bounds);
-            using (var content = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, TopMost = true,
-                Bounds = new Rectangle(center.X - 100, center.Y - 100, 200, 200), BackColor = Color.Lime })
+            Cursor.Position = Center(_monitors[0].Bounds); // the salesperson works on the main monitor
+            using (var view = new PresentationView(Properties.Settings.Default.AoaPresentation_V5Url + "/Make"))
             {
-                content.Show();
+                view.Show();
+                var normal = view.Bounds;
+                var page = (CEFBoundObject)view.Controls.OfType<ChromiumWebBrowser>().Single().JavascriptObjectRepository.Objects.Values.Single();
 
-                Assert.True(dualMonitor.SetMirrorMode(true));
+                page.StartConfiguration();
+                Assert.Equal(_monitors[0].Bounds, view.Bounds);
                 Assert.True(dualMonitor.IsMirrored());
-                Assert.True(WaitFor(() => PixelAt(_monitors[1].Bounds) == Color.Lime.ToArgb()));
+                Assert.True(WaitFor(() => PixelAt(_monitors[1].Bounds) == Color.White.ToArgb()));
                 Assert.True(WaitFor(() => !Presentation.frm_screenCover.Visible));
 
-                Assert.True(dualMonitor.SetMirrorMode(false));
+                page.ShowFinanceQuery();
                 Assert.False(dualMonitor.IsMirrored());
                 Assert.True(Presentation.frm_screenCover.Visible);
-                Assert.True(WaitFor(() => PixelAt(_monitors[1].Bounds) != Color.Lime.ToArgb()));
+                Assert.True(WaitFor(() => PixelAt(_monitors[1].Bounds) != Color.White.ToArgb()));
+                Assert.Equal(normal, view.Bounds);
                 Assert.Equal(new[] { true, false }, changes);
             }
+        }
+
+        // Apply hides and shows every open form, the mirror's windows too, which belong to another thread.
+        [Fact]
+        public void DisplaySettingsApplyWhileMirroredReturnsAndTheMirroringStillTurnsOff()
+        {
+            var dualMonitor = Presentation.dualMonitor = Make(CoverSettings());
+            Assert.True(dualMonitor.SetMirrorMode(true));
+            using (var form = new Settings())
+            {
+                form.Show();
+                Find<Button>(form, "btn_submit").PerformClick();
+            }
+            Assert.True(Application.OpenForms.OfType<MirrorWindow>().Single().Visible);
+
+            Assert.True(dualMonitor.SetMirrorMode(false));
+            Assert.True(Presentation.frm_screenCover.Visible);
         }
 
         [Fact]
@@ -177,7 +199,7 @@ namespace JalbeLio.Tests
 
                 using (var stream = File.Create(file))
                 {
-                    Serializer.Serialize(stream, new MachineWideSettings { DualMonitorEnabled = true, FlashScreenCover = "", ToggleButtonX = 7,
+                    Serializer.Serialize(stream, new MachineWideSettings { DualMonitorEnabled = true, FlashScreenCover = null, ToggleButtonX = 7,
                         MirrorSourceHashKey = _monitors[0].TargetId.ToString(), MirrorTargetHashKey = _monitors[1].TargetId.ToString() });
                 }
                 var dualMonitor = Make(null);

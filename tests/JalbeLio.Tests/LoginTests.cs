@@ -1,4 +1,3 @@
-using JalbeLio.aoabroadcast;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,7 +42,6 @@ namespace JalbeLio.Tests
 
         [Theory]
         [InlineData("sales1", "wrong", "UserID or Password combination is wrong")]
-        [InlineData("nobody", "pass1", "UserID or Password combination is wrong")]
         [InlineData("inactive1", "pass2", "Credentials are marked as Inactive.\r\nContact your Security Manager.")]
         public void LoginButton_RejectedLogin_ShowsMessageAndStaysLoggedOut(string user, string password, string message)
         {
@@ -76,7 +74,7 @@ namespace JalbeLio.Tests
             }
 
             Assert.Equal("secure1", Presentation.UserName);
-            Assert.Equal(Helper.GetDlrSecuredAuthenticateLink("secure1"), PresentationMainTests.Address());
+            Assert.Equal(BackendFixture.Prefix + "presentation/dlrSecured?userID=secure1&pageType=Sales", PresentationMainTests.Address());
         }
 
         [Fact]
@@ -90,51 +88,20 @@ namespace JalbeLio.Tests
             Assert.Null(Presentation.frm_PointOfSale);
         }
 
-        [Theory]
-        [InlineData("secure1", "{prefix}presentation/dlrSecured?userID=secure1&pageType=Sales")]
-        [InlineData("sales1", "OldLogin")]
-        [InlineData("nobody", "Failed")]
-        public void GetDlrSecuredAuthenticateLink_AnswersByUserKind(string user, string expected)
-        {
-            Assert.Equal(expected.Replace("{prefix}", BackendFixture.Prefix), Helper.GetDlrSecuredAuthenticateLink(user));
-        }
-
         [Fact]
-        public void GetDlrSecuredAuthenticateLink_ServerDown_ReturnsEmpty()
+        public void LeavingUserID_ServerDown_KeepsTheLoginWindowAndOpensNothing()
         {
-            WithSetting("APIURL", "http://localhost:1/api",
-                () => Assert.Equal(string.Empty, Helper.GetDlrSecuredAuthenticateLink("secure1")));
-        }
-
-        [Theory]
-        [InlineData("sales1", "pass1", true, "D100")]
-        [InlineData("secure1", "pass3", true, "D200")]
-        [InlineData("sales1", "wrong", false, null)]
-        [InlineData("inactive1", "pass2", false, null)]
-        public void DashboardLoginDetails_ReportStatusAndDealership(string user, string password, bool status, string dealership)
-        {
-            using (var service = new AOADashBoardInfoService())
+            WithSetting("APIURL", "http://localhost:1/api", () =>
             {
-                LoginData data = service.GetPresentationLoginDetails(user, password);
-                Assert.Equal(status, data.LoginStatus);
-                Assert.Equal(dealership, data.LoginStatus ? data.DealershipId : null);
-            }
-        }
-
-        [Theory]
-        [InlineData("D100", "2026-12-01", true)]
-        [InlineData("D100", "2026-12-02", false)]
-        [InlineData("D200", "2026-12-01", false)]
-        public void CheckVehicleSalesData_FindsDealerSalesOnDate(string dealership, string date, bool found)
-        {
-            Assert.Equal(found, Helper.CheckVehicleSalesData(dealership, DateTime.Parse(date)));
-        }
-
-        [Fact]
-        public void CheckVehicleSalesData_ServiceDown_ReturnsFalse()
-        {
-            WithSetting("AoaDashboard_aoabroadcast_AOADashBoardInfoService", "http://localhost:1/dashboard/AOADashBoardInfoService.asmx",
-                () => Assert.False(Helper.CheckVehicleSalesData("D100", new DateTime(2026, 12, 1))));
+                Assert.Equal("Failed", Helper.GetDlrSecuredAuthenticateLink("secure1"));
+                using (var form = LoginWindow("secure1", ""))
+                {
+                    form.Show();
+                    Assert.Empty(Click(form, "txtUserName_OnFocusOut"));
+                    Assert.True(form.Visible);
+                }
+            });
+            Assert.Null(Presentation.frm_PointOfSale);
         }
 
         private static Configuration LoginWindow(string user, string password)

@@ -133,16 +133,9 @@ namespace JalbeLio.Tests
         {
             var item = Presentation.frm_main.PointOfSale;
 
-            // Not logged in: no presentation, the login window instead.
+            // Not logged in: the presentation's own login page, with empty credentials.
             item.PerformClick();
-            Assert.Null(Presentation.frm_PointOfSale);
-            Assert.True(Presentation.frm_Configuration.Visible);
-
-            Presentation.UserName = "sales1";
-            Presentation.PassWord = "pass1";
-            Presentation.IsLoggedIn = true;
-            item.PerformClick();
-            Assert.Equal(V5 + "/Login/Login?username=sales1&password=pass1&rememberme=true", Address());
+            Assert.Equal(V5 + "/Login/Login?username=&password=&rememberme=true", Address());
             Assert.True(Presentation.frm_PointOfSale.Visible);
             Assert.Equal("Hide Presentation", item.Text);
 

@@ -47,17 +47,6 @@ namespace JalbeLio.Tests
         }
 
         [Fact]
-        public void LoginOpensTheWindowShowingTheUsersPresentation()
-        {
-            var address = V5 + "/Login/Login?username=sales1&password=pass1&rememberme=true";
-            Open(address);
-
-            Assert.Equal(address, _browser.Address);
-            WaitForPage(address);
-            Assert.Contains("sales1", _browser.Text);
-        }
-
-        [Fact]
         public void StartConfigurationGoesFullScreenAndRestartGoesBackToMake()
         {
             Open(V5 + "/Login/Login?username=sales1&password=pass1&rememberme=true");

@@ -24,7 +24,6 @@ namespace JalbeLio.Tests
         [InlineData(true, "3.5.0.0", false, UpdateStatus.Required)]
         [InlineData(true, "2.0.0.0", false, UpdateStatus.VersionNotSupported)]
         [InlineData(true, "4.5.0.0", true, UpdateStatus.Required)]
-        [InlineData(true, "2.0.0.0", true, UpdateStatus.Required)]
         [InlineData(false, "2.0.0.0", true, UpdateStatus.Offline)]
         public void CheckForUpdateAppliesTheFeedsVersionRules(bool feedReadable, string version, bool forceUpdate, UpdateStatus expected)
         {

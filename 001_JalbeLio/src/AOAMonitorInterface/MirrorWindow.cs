@@ -36,6 +36,21 @@ namespace AOAMonitorInterface
             _timer.Start();
         }
 
+        /// <summary>
+        /// A window may be shown or hidden from another thread (Display Settings' Apply hides and shows
+        /// every open form); the change is carried out on the window's own thread, as Mono's X11 driver
+        /// would otherwise wait for it there forever.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(() => SetVisibleCore(value)));
+                return;
+            }
+            base.SetVisibleCore(value);
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             e.Graphics.DrawImage(_frame, ClientRectangle);

@@ -13,7 +13,7 @@ namespace Solravik.AutoUpdater.Util
         [ProtoMember(1)]
         public bool DualMonitorEnabled { get; set; }
         [ProtoMember(2)]
-        public string FlashScreenCover { get; set; }
+        public string FlashScreenCover { get; set; } = "";
         [ProtoMember(3)]
         public string MirrorSourceHashKey { get; set; }
         [ProtoMember(4)]
