@@ -14,7 +14,6 @@ namespace AOAMonitorInterface
     public class MonitorInterface
     {
         private readonly ILog _log;
-        private readonly string _tempFolder;
         private List<MirrorWindow> _windows;
         private Control _mirrorThread;
 
@@ -24,7 +23,6 @@ namespace AOAMonitorInterface
         public MonitorInterface(ILog log, string tempFolder)
         {
             _log = log;
-            _tempFolder = tempFolder;
         }
 
         public bool Mirrored
