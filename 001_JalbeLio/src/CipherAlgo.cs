@@ -76,19 +76,22 @@ namespace JalbeLio
                                                                 hashAlgorithm,
                                                                 passwordIterations);
             byte[] B = C.GetBytes(keySize / 8);
-            RijndaelManaged symmetricKey = new RijndaelManaged();
+            using RijndaelManaged symmetricKey = new RijndaelManaged();
             symmetricKey.Mode = CipherMode.CBC;
-            ICryptoTransform decryptor = symmetricKey.CreateDecryptor(B, InitVectorByteArray);
-            MemoryStream memoryStream = new MemoryStream(CipherTextByteArray);
-            CryptoStream cryptoStream = new CryptoStream(memoryStream,
+            using ICryptoTransform decryptor = symmetricKey.CreateDecryptor(B, InitVectorByteArray);
+            using MemoryStream memoryStream = new MemoryStream(CipherTextByteArray);
+            using CryptoStream cryptoStream = new CryptoStream(memoryStream,
             decryptor,
             CryptoStreamMode.Read);
             // Sized to the ciphertext because the plaintext, with padding removed, is never
             // longer.
             byte[] PlainTextByteArray = new byte[CipherTextByteArray.Length];
-            int DecryptedByteCount = cryptoStream.Read(PlainTextByteArray,
-            0,
-            PlainTextByteArray.Length);
+            // A read may return less than is asked for, so it is repeated until the stream ends.
+            int DecryptedByteCount = 0, BytesRead;
+            while ((BytesRead = cryptoStream.Read(PlainTextByteArray,
+            DecryptedByteCount,
+            PlainTextByteArray.Length - DecryptedByteCount)) > 0)
+                DecryptedByteCount += BytesRead;
             memoryStream.Close();
             cryptoStream.Close();
             // Only DecryptedByteCount bytes are decoded, so the unused tail of the buffer is left

@@ -199,12 +199,10 @@ namespace JalbeLio
             {
                 try
                 {
-                    AOADashBoardInfoService webservice = new AOADashBoardInfoService();
+                    using AOADashBoardInfoService webservice = new AOADashBoardInfoService();
 
                     LoginData ld;
                     ld = webservice.GetPresentationLoginDetails(Presentation.UserName, Presentation.PassWord);
-
-                    webservice.Dispose();
 
                     if (ld.LoginStatus)
                     {
@@ -301,9 +299,8 @@ namespace JalbeLio
                         }
 
 
-                        AOADashBoardInfoService webservice = new AOADashBoardInfoService();
+                        using AOADashBoardInfoService webservice = new AOADashBoardInfoService();
                         LoginData ld = webservice.GetPresentationLoginDetails(txtUserName.Text, txtPwd.Text);
-                        webservice.Dispose();
 
                         if (ld.LoginStatus)
                         {
@@ -362,6 +359,8 @@ namespace JalbeLio
                     catch (Exception excep)
                     {
                         s_log.Error("Error in Configuration.cs --> btn_submit_Click event --> webservice.GetLoginDetails()) return null object WriteEncryptedText()", excep);
+                        Visible = true;
+                        MessageBox.Show("Problem occurred in Web service Connection", "AOA Presentation");
                     }
                 }
                 else

@@ -67,14 +67,15 @@ namespace JalbeLio
                 else {
                     isSalesDataFound = false;
                 }
-                // Dispose is reached only on success; when the call throws, the service proxy is
-                // left undisposed.
-                webservice.Dispose();
             }
             catch (Exception ex)
             {
                 s_log.Error("Problem with connect with webservice Helper.cs --> CheckVehicleSalesData --> webservice.CheckDealerSalesData returns null value.", ex);
 
+            }
+            finally
+            {
+                webservice.Dispose();
             }
             // Any exception from the service call is logged and reported as false, the same as "no
             // sales data".

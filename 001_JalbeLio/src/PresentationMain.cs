@@ -41,7 +41,7 @@ namespace JalbeLio
         public PresentationMain()
         {
             InitializeComponent();
-            IntPtr WINDOW_HANDLE = new IntPtr(NativeMethods.WM_SHOWME);
+            IntPtr WINDOW_HANDLE = IntPtr.Zero; // the desktop: the form stays top-level and gets the broadcast WM_SHOWME
             NativeMethods.SetParent(Handle, WINDOW_HANDLE);
             StartSoftwareUpdateTimer();
         }
@@ -451,6 +451,8 @@ namespace JalbeLio
             FileAppender normalFileAppender =
                 hierarchy.Root.Appenders.OfType<FileAppender>()
                          .FirstOrDefault();
+            if (normalFileAppender == null)
+                return; // no log file is written, so there is nothing to clean up
 
             string logDirectory = Path.GetDirectoryName(normalFileAppender != null ? normalFileAppender.File : string.Empty);
 
@@ -489,6 +491,7 @@ namespace JalbeLio
 
         public void PointOfSale_Closed(object sender, EventArgs e)
         {
+            Presentation.frm_PointOfSale.Disposed -= PointOfSale_Closed; // so closing does not come back here
             Presentation.frm_PointOfSale.Close();
             Presentation.frm_PointOfSale = null;
             PointOfSale.Text = "Show Presentation";

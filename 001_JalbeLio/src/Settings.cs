@@ -79,7 +79,7 @@ namespace JalbeLio
 
     private void Settings_Paint(object sender, PaintEventArgs e)
     {
-      Pen pen1 = new Pen(Color.White);
+      using Pen pen1 = new Pen(Color.White);
       // These are separator lines across the form at y = 50, 80, 130 and 165; a curve through two
       // points is drawn straight.
       Point[] pointsArray1 = { new Point(4, 50), new Point(115, 50)};
@@ -142,7 +142,8 @@ namespace JalbeLio
       // Invalid input resets the box to 3 and returns before anything is saved. For example, "ab"
       // leaves every setting untouched.
       if (string.IsNullOrEmpty(txt_SlideshowDelay.Text) ||
-        txt_SlideshowDelay.Text.Length == 0 || isNumeric(txt_SlideshowDelay.Text) == false)
+        txt_SlideshowDelay.Text.Length == 0 || isNumeric(txt_SlideshowDelay.Text) == false ||
+        Convert.ToInt32(txt_SlideshowDelay.Text) < 1)
       {
         txt_SlideshowDelay.Text = "3";
         MessageBox.Show("For Slideshow Delay option please enter integer value within range [1 to 99] seconds", "AOA Presentation Settings",

@@ -187,9 +187,13 @@ namespace JalbeLio.Tests
             Assert.Equal("", Properties.Settings.Default.DualMonitorSettings.MirrorTargetHashKey);
         }
 
-        [Fact]
-        public void TheOldMachineWideSettingsFileIsMergedWhenNothingIsSaved()
+        // An old cover is kept when its folder is on the old list.
+        [Theory]
+        [InlineData(null)]
+        [InlineData("a.png")]
+        public void TheOldMachineWideSettingsFileIsMergedWhenNothingIsSaved(string cover)
         {
+            cover = cover == null ? "" : Path.Combine(_covers, cover);
             var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "MachineWideSettings");
             Assert.Null(Make(new UserSettings()).MergeOldSaveData());
             try
@@ -199,13 +203,15 @@ namespace JalbeLio.Tests
 
                 using (var stream = File.Create(file))
                 {
-                    Serializer.Serialize(stream, new MachineWideSettings { DualMonitorEnabled = true, FlashScreenCover = null, ToggleButtonX = 7,
+                    Serializer.Serialize(stream, new MachineWideSettings { DualMonitorEnabled = true, FlashScreenCover = cover, ToggleButtonX = 7,
+                        ScreenCoverFolders = { DualMonitor.FormatPathForHash(_covers) },
                         MirrorSourceHashKey = _monitors[0].TargetId.ToString(), MirrorTargetHashKey = _monitors[1].TargetId.ToString() });
                 }
                 var dualMonitor = Make(null);
                 Assert.True(dualMonitor.Enable);
                 Assert.Equal(_monitors[1].AdapterId, dualMonitor.MirrorTarget.AdapterId);
                 Assert.Equal(7, Properties.Settings.Default.DualMonitorSettings.ToggleButtonX);
+                Assert.Equal(cover, dualMonitor.FlashScreenCover);
             }
             finally
             {

@@ -89,10 +89,17 @@ namespace JalbeLio.Tests
         }
 
         [Fact]
-        public void LeavingUserID_ServerDown_KeepsTheLoginWindowAndOpensNothing()
+        public void LoginOrLeavingUserID_ServerDown_KeepsTheLoginWindowAndOpensNothing()
         {
             WithSetting("APIURL", "http://localhost:1/api", () =>
             {
+                using (var form = LoginWindow("sales1", "pass1"))
+                {
+                    form.Show();
+                    Assert.Equal(new[] { "Problem occurred in Web service Connection" }, Click(form, "btn_submit_Click"));
+                    Assert.True(form.Visible);
+                }
+
                 Assert.Equal("Failed", Helper.GetDlrSecuredAuthenticateLink("secure1"));
                 using (var form = LoginWindow("secure1", ""))
                 {

@@ -88,6 +88,13 @@ namespace JalbeLio.Tests
             Assert.Equal(storedLogin ? V5 + "/Login/Login?username=sales1&password=pass1&rememberme=true" : null, Address());
         }
 
+        [Fact]
+        public void LogCleanupWithoutALogFileDoesNothing()
+        {
+            ((Hierarchy)LogManager.GetRepository()).ResetConfiguration();
+            typeof(PresentationMain).GetMethod("CleanupLogFiles", c_private).Invoke(Presentation.frm_main, null);
+        }
+
         /// <summary>
         /// Main checks the user config before any setting is read; settings are cached per process, so
         /// this runs in a fresh child process that calls the same two steps as Main.

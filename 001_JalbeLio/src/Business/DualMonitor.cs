@@ -276,7 +276,7 @@ namespace JalbeLio.Business
         /// </summary>
         public string ImportScreenCover(IWin32Window dlgParent=null)
         {
-            OpenFileDialog openFileDialog = new OpenFileDialog();
+            using OpenFileDialog openFileDialog = new OpenFileDialog();
 
             String buildExtAllow()
             {
@@ -398,9 +398,10 @@ namespace JalbeLio.Business
                 }
             }
 
-            if (!_saveSettings.ScreenCoverFolders.Contains(FormatPathForHash(_saveSettings.FlashScreenCover)))
+            if (string.IsNullOrEmpty(_saveSettings.FlashScreenCover) ||
+                !_saveSettings.ScreenCoverFolders.Contains(FormatPathForHash(Path.GetDirectoryName(_saveSettings.FlashScreenCover))))
             {
-                // FlashScreenCover must be contained in the save ScreenCover list
+                // FlashScreenCover's folder must be contained in the save ScreenCover list
                 _saveSettings.FlashScreenCover = ""; // keep get property from throwing an exception
             }
         }
@@ -433,9 +434,9 @@ namespace JalbeLio.Business
                 }
                 else
                 {
-                    if (Presentation.frm_screenCover.FlashFile != _saveSettings.FlashScreenCover)
+                    if (Presentation.frm_screenCover.FlashFile != FlashScreenCover)
                     {
-                        Presentation.frm_screenCover.FlashFile = _saveSettings.FlashScreenCover;
+                        Presentation.frm_screenCover.FlashFile = FlashScreenCover;
                     }
                 }
 
