@@ -71,7 +71,7 @@ namespace Solravik.AutoUpdater
 		/// <returns>The downloaded data, or null if the download failed.</returns>
 		public byte[] EndDownload(IAsyncResult result)
 		{
-			return (result.AsyncState as Downloader)._asyncDownloadMethod.EndInvoke(result);
+			return _asyncDownloadMethod.EndInvoke(result);
 		}
 
 		/// <summary>
@@ -81,7 +81,6 @@ namespace Solravik.AutoUpdater
 		/// <returns>The downloaded data, or null if the download failed.</returns>
 		public byte[] Download()
 		{
-			WebRequest webRequest = WebRequest.Create(Url);
 			byte[] data = null;
 
 			s_log.Debug("Creating web response.");
@@ -89,6 +88,7 @@ namespace Solravik.AutoUpdater
 			// Pull down what was requested
 			try
 			{
+				WebRequest webRequest = WebRequest.Create(Url);
 				using (WebResponse webResponse = webRequest.GetResponse())
 				{
 					bool isTotalSizeKnown = webResponse.ContentLength > 0;

@@ -119,6 +119,9 @@ namespace Solravik.AutoUpdater
 			// We got the data.  Write it to a local file.
 			Downloader downloader = result.AsyncState as Downloader;
 			byte[] data = downloader.EndDownload( result );
+			// The user cancelled and the window is gone: the download is dropped.
+			if ( IsDisposed )
+				return;
 
 			// Build the destination path in the temporary folder using the supplied filename.
 			_downloadFilePath = (Path.GetTempPath());

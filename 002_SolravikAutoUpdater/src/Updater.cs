@@ -78,24 +78,25 @@ namespace Solravik.AutoUpdater
                 {
                     xmlContent = wc.DownloadString(VersionXmlUrl);
                 }
+
+                //Parse the .XML file published at the supplied URL
+                XDocument doc;
+                using (XmlReader reader = XmlReader.Create(new StringReader(xmlContent), new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
+                {
+                    doc = XDocument.Load(reader);
+                }
+                //parse out the necessary values
+                _updaterUri = doc.XPathSelectElement("/configuration/updateruri").Value;
+                _installerUri = doc.XPathSelectElement("/configuration/installeruri").Value;
+                _currentVersion = new Version(doc.XPathSelectElement("/configuration/currentversion").Value);
+                _minimumVersion = new Version(doc.XPathSelectElement("/configuration/minimumversion").Value);
+                _minimumUpdateVersion = new Version(doc.XPathSelectElement("/configuration/minimumupdateversion").Value);
             }
             catch
             {
+                // An unreadable or malformed feed reads as no feed.
                 return false;
             }
-            
-            //Parse the .XML file published at the supplied URL
-            XDocument doc;
-            using (XmlReader reader = XmlReader.Create(new StringReader(xmlContent), new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
-            {
-                doc = XDocument.Load(reader);
-            }
-            //parse out the necessary values
-            _updaterUri = doc.XPathSelectElement("/configuration/updateruri").Value;
-            _installerUri = doc.XPathSelectElement("/configuration/installeruri").Value;
-            _currentVersion = new Version(doc.XPathSelectElement("/configuration/currentversion").Value);
-            _minimumVersion = new Version(doc.XPathSelectElement("/configuration/minimumversion").Value);
-            _minimumUpdateVersion = new Version(doc.XPathSelectElement("/configuration/minimumupdateversion").Value);
             return true;
         }
 
@@ -170,8 +171,9 @@ namespace Solravik.AutoUpdater
 
                 process.Kill();			  // close the main process
             }
-            catch
+            catch (Exception ex)
             {
+                s_log.Error("The update could not be started.", ex);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -70,6 +71,47 @@ namespace JalbeLio.Tests
                     File.Delete(feed);
                     if (expected == "Success")
                         File.Delete(target);
+                }
+            }
+        }
+
+        // The user cancels while the download runs; when it ends, the closed window keeps nothing.
+        [Fact]
+        public void CancellingTheDownloadKeepsNothingWhenItEnds()
+        {
+            string name = "setup-" + Guid.NewGuid().ToString("N") + ".msi";
+            var rest = new ManualResetEvent(false);
+            using (var server = new FileServer(Payload(50000), false, rest))
+            {
+                string feed = WriteFeed(server.Url + "dl/" + name);
+                string target = Path.GetFullPath(Path.GetTempPath() + name);
+                try
+                {
+                    var updater = new Updater();
+                    updater.CheckForUpdate(new Uri(feed).AbsoluteUri, new Version("4.5.0.0"), false);
+                    string result = null;
+                    using (var timer = new System.Windows.Forms.Timer { Interval = 300 })
+                    {
+                        timer.Tick += delegate
+                        {
+                            timer.Stop();
+                            System.Windows.Forms.Application.OpenForms.OfType<DownloadingUpdateWindow>().Single().Close();
+                        };
+                        timer.Start();
+                        Assert.Equal(new[] { "Are you sure you want to cancel the update?" },
+                            MessageBoxes.ShownBy(() => result = updater.DownloadUpdate(Path.GetTempPath())));
+                    }
+                    Assert.Equal("Cancelled", result);
+
+                    rest.Set();
+                    Thread.Sleep(1000);
+                    Assert.False(File.Exists(target));
+                }
+                finally
+                {
+                    rest.Set();
+                    File.Delete(feed);
+                    File.Delete(target);
                 }
             }
         }
@@ -147,14 +189,15 @@ namespace JalbeLio.Tests
         }
 
         /// <summary>
-        /// Serves one payload at every address on a free localhost port, with a Content-Length or chunked.
+        /// Serves one payload at every address on a free localhost port, with a Content-Length or chunked;
+        /// with rest, everything after the first 1000 bytes waits for it.
         /// </summary>
         private sealed class FileServer : IDisposable
         {
             private readonly HttpListener _listener = new HttpListener();
             public readonly string Url;
 
-            public FileServer(byte[] payload, bool chunked)
+            public FileServer(byte[] payload, bool chunked, WaitHandle rest = null)
             {
                 var probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
@@ -174,7 +217,11 @@ namespace JalbeLio.Tests
                             else
                                 response.ContentLength64 = payload.Length;
                             for (int i = 0; i < payload.Length; i += 1000)
+                            {
                                 response.OutputStream.Write(payload, i, Math.Min(1000, payload.Length - i));
+                                if (i == 0)
+                                    rest?.WaitOne(); // the first part, then the rest once the test says so
+                            }
                             response.Close();
                         }
                     }
