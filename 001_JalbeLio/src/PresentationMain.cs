@@ -454,7 +454,7 @@ namespace JalbeLio
             if (normalFileAppender == null)
                 return; // no log file is written, so there is nothing to clean up
 
-            string logDirectory = Path.GetDirectoryName(normalFileAppender != null ? normalFileAppender.File : string.Empty);
+            string logDirectory = Path.GetDirectoryName(normalFileAppender.File);
 
             DateTime deletionTime = DateTime.Now.AddDays(-daysOld);
 
