@@ -26,17 +26,17 @@ namespace JalbeLio
             byte[] InitVectorByteArray = Encoding.ASCII.GetBytes(initVector);
             byte[] SaltValueByteArray = Encoding.ASCII.GetBytes(saltValue);
             byte[] PlainTextByteArray = Encoding.UTF8.GetBytes(plainText);
-            PasswordDeriveBytes C = new PasswordDeriveBytes(
+            PasswordDeriveBytes password = new PasswordDeriveBytes(
                                                                 passPhrase,
                                                                 SaltValueByteArray,
                                                                 hashAlgorithm,
                                                                 passwordIterations);
             // keySize is in bits, so 256 yields 32 key bytes; it must be a size Rijndael accepts
             // (128, 192 or 256).
-            byte[] B = C.GetBytes(keySize / 8);
+            byte[] keyBytes = password.GetBytes(keySize / 8);
             RijndaelManaged symmetricKey = new RijndaelManaged();
             symmetricKey.Mode = CipherMode.CBC;
-            ICryptoTransform encryptor = symmetricKey.CreateEncryptor(B, InitVectorByteArray);
+            ICryptoTransform encryptor = symmetricKey.CreateEncryptor(keyBytes, InitVectorByteArray);
             MemoryStream memoryStream = new MemoryStream();
             CryptoStream cryptoStream = new CryptoStream(memoryStream,
             encryptor,
@@ -71,14 +71,14 @@ namespace JalbeLio
             byte[] SaltValueByteArray = Encoding.ASCII.GetBytes(saltValue);
             // Text that is not valid Base64 throws FormatException here.
             byte[] CipherTextByteArray = Convert.FromBase64String(cipherText);
-            PasswordDeriveBytes C = new PasswordDeriveBytes(passPhrase,
+            PasswordDeriveBytes password = new PasswordDeriveBytes(passPhrase,
                                                                 SaltValueByteArray,
                                                                 hashAlgorithm,
                                                                 passwordIterations);
-            byte[] B = C.GetBytes(keySize / 8);
+            byte[] keyBytes = password.GetBytes(keySize / 8);
             using RijndaelManaged symmetricKey = new RijndaelManaged();
             symmetricKey.Mode = CipherMode.CBC;
-            using ICryptoTransform decryptor = symmetricKey.CreateDecryptor(B, InitVectorByteArray);
+            using ICryptoTransform decryptor = symmetricKey.CreateDecryptor(keyBytes, InitVectorByteArray);
             using MemoryStream memoryStream = new MemoryStream(CipherTextByteArray);
             using CryptoStream cryptoStream = new CryptoStream(memoryStream,
             decryptor,
