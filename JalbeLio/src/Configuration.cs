@@ -127,8 +127,8 @@ namespace JalbeLio
             bool status = false;
             try
             {
-                AOADetailsWriter ari = new AOADetailsWriter();
-                details = ari.GetDecryptedText();
+                AOADetailsWriter detailsWriter = new AOADetailsWriter();
+                details = detailsWriter.GetDecryptedText();
 
                 if (details != null)
                 {
@@ -330,8 +330,8 @@ namespace JalbeLio
 
                             // User types and the default flag are carried over from their previous
                             // values. Only user, password and dealership come from this login.
-                            AOADetailsWriter ari = new AOADetailsWriter();
-                            ari.WriteEncryptedText(this.txtUserName.Text, this.txtPwd.Text, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
+                            AOADetailsWriter detailsWriter = new AOADetailsWriter();
+                            detailsWriter.WriteEncryptedText(this.txtUserName.Text, this.txtPwd.Text, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
                             // Reloading from the file just written refreshes the Presentation
                             // fields and the toggle text from what was actually stored.
                             CheckforDatFile();
@@ -406,7 +406,7 @@ namespace JalbeLio
         {
             try
             {
-                AOADetailsWriter ari = new AOADetailsWriter();
+                AOADetailsWriter detailsWriter = new AOADetailsWriter();
 
                 if (btn_dlrSecuredDefault.Text == "✓")
                 {
@@ -419,7 +419,7 @@ namespace JalbeLio
                     Presentation.dlrSecuredDefaultFlag = true;
                 }
 
-                ari.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
+                detailsWriter.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
             }
             catch (Exception ex)
             {
@@ -542,9 +542,9 @@ namespace JalbeLio
                 {
                     // Only the UserID is taken from the text box. Password, dealership, user types
                     // and default flag are re-saved from the current Presentation values.
-                    AOADetailsWriter ari = new AOADetailsWriter();
+                    AOADetailsWriter detailsWriter = new AOADetailsWriter();
                     Presentation.UserName = txtUserName.Text;
-                    ari.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
+                    detailsWriter.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
                     // An open presentation view is reused by loading the new address. Otherwise a
                     // new one is created and its Disposed event is hooked up, so the main form
                     // learns when it goes away.

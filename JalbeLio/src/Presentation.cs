@@ -49,8 +49,8 @@ namespace JalbeLio
                     PassWord = string.Empty;
                     frm_main.logout();
                     //Clear the stored UserName/Password
-                    AOADetailsWriter aod = new AOADetailsWriter();
-                    aod.WriteEncryptedText(UserName, PassWord, DealershipID, usertypes,dlrSecuredDefaultFlag);
+                    AOADetailsWriter detailsWriter = new AOADetailsWriter();
+                    detailsWriter.WriteEncryptedText(UserName, PassWord, DealershipID, usertypes,dlrSecuredDefaultFlag);
                 }
             }
         }

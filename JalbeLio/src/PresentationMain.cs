@@ -113,8 +113,8 @@ namespace JalbeLio
             bool flag = false;
             try
             {
-                AOADetailsWriter det = new AOADetailsWriter();
-                string[] txt = det.GetDecryptedText();
+                AOADetailsWriter detailsWriter = new AOADetailsWriter();
+                string[] txt = detailsWriter.GetDecryptedText();
 
                 if (txt != null)
                 {

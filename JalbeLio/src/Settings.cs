@@ -173,8 +173,8 @@ namespace JalbeLio
       {
         // The settings above are already saved when this runs; a failure here is only logged, and
         // the user is not told.
-        AOADetailsWriter obj = new AOADetailsWriter();
-        obj.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID,
+        AOADetailsWriter detailsWriter = new AOADetailsWriter();
+        detailsWriter.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID,
           Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
       }
       catch (Exception ex)

@@ -141,9 +141,9 @@ namespace JalbeLio.Business
 
         public void PassDlrSecuredDefaultFlag(bool dlrSecuredFlag)
         {
-            AOADetailsWriter aOADetailsWriter = new AOADetailsWriter();
+            AOADetailsWriter detailsWriter = new AOADetailsWriter();
             Presentation.dlrSecuredDefaultFlag = dlrSecuredFlag;
-            aOADetailsWriter.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
+            detailsWriter.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
         }
 
         public void SaveCredentials()
@@ -152,8 +152,8 @@ namespace JalbeLio.Business
             {
                 Presentation.UserName = this.userId;
                 Presentation.PassWord = this.passWord;
-                AOADetailsWriter aOADetailsWriter = new AOADetailsWriter();
-                aOADetailsWriter.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
+                AOADetailsWriter detailsWriter = new AOADetailsWriter();
+                detailsWriter.WriteEncryptedText(Presentation.UserName, Presentation.PassWord, Presentation.DealershipID, Presentation.usertypes, Presentation.dlrSecuredDefaultFlag);
             }
         }
 
