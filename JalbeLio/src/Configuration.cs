@@ -255,7 +255,7 @@ namespace JalbeLio
                         // would produce a double slash.
                         string LoginAuthenticationurl = JalbeLio.Properties.Settings.Default.APIURL + "/AOAAdmin/LoginAuthenticate";
                         var LoginAuthenticate = new LoginAuthenticate();
-                        string datap = String.Empty;
+                        string postData = String.Empty;
                         this.Visible = false;
 
                         HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(LoginAuthenticationurl);
@@ -268,13 +268,13 @@ namespace JalbeLio
 
                         // The serialized credentials are nested under an "args" key rather than
                         // sent at the top level.
-                        datap = "{\"args\":" + JsonConvert.SerializeObject(LoginAuthenticate) + "}";
+                        postData = "{\"args\":" + JsonConvert.SerializeObject(LoginAuthenticate) + "}";
 
                         // The request stream has to be closed, here by the using block, before
                         // GetResponse so that the body is sent.
                         using (var streamWriter = new StreamWriter(httpWebRequest.GetRequestStream()))
                         {
-                            streamWriter.Write(datap);
+                            streamWriter.Write(postData);
                         }
                         using (var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse())
                         using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
@@ -435,10 +435,10 @@ namespace JalbeLio
             {
                 // The theme is reapplied every time the form becomes visible, so a changed
                 // AOA_Theme setting takes effect on the next show.
-                XmlThemeLoader xtl = new XmlThemeLoader();
-                xtl.ThemeForm = this;
-                xtl.ApplyTheme(Path.Combine(Helper.FileRoot(), @"Skins\" + Properties.Settings.Default.AOA_Theme));
-                if (xtl.classic)
+                XmlThemeLoader themeLoader = new XmlThemeLoader();
+                themeLoader.ThemeForm = this;
+                themeLoader.ApplyTheme(Path.Combine(Helper.FileRoot(), @"Skins\" + Properties.Settings.Default.AOA_Theme));
+                if (themeLoader.classic)
                 {
                     this.pan_Header.Visible = true;
                     this.btnCancel.BackColor = System.Drawing.Color.FromArgb(0, 174, 239);

@@ -138,16 +138,16 @@ namespace JalbeLio
         #endregion
         public static string GetDlrSecuredAuthenticateLink(string userID)
         {
-            dlrSecuredAuthenticateLink dlrSecracc = new dlrSecuredAuthenticateLink();
+            dlrSecuredAuthenticateLink authenticateLink = new dlrSecuredAuthenticateLink();
             string url = Properties.Settings.Default.APIURL + "/DALLETECAdmin/dlrSecuredAuthenticateLink";
-            string strSencurelink = string.Empty;
+            string secureLink = string.Empty;
             string postData = string.Empty;
             try
             {
                 var httpRequest = (HttpWebRequest)WebRequest.Create(url);
 
-                dlrSecracc.userID = userID;
-                dlrSecracc.pageType = "Sales";//Default
+                authenticateLink.userID = userID;
+                authenticateLink.pageType = "Sales";//Default
 
                 httpRequest.Method = "POST";
                 httpRequest.Accept = "application/json";
@@ -155,7 +155,7 @@ namespace JalbeLio
 
                 // The serialized object is wrapped as {"args": ...}; sending the bare object
                 // changes the request shape the endpoint receives.
-                postData = "{\"args\":" + JsonConvert.SerializeObject(dlrSecracc) + "}";
+                postData = "{\"args\":" + JsonConvert.SerializeObject(authenticateLink) + "}";
 
                 using (var streamWriter = new StreamWriter(httpRequest.GetRequestStream()))
                 {
@@ -167,17 +167,17 @@ namespace JalbeLio
                 {
                     using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
                     {
-                        strSencurelink = JsonConvert.DeserializeObject<RestAPIResult>(streamReader.ReadToEnd()).result;
+                        secureLink = JsonConvert.DeserializeObject<RestAPIResult>(streamReader.ReadToEnd()).result;
                     }
                 }
             }
             catch (Exception ex)
             {
                 s_log.ErrorFormat("Error occurred when calling RestAPI. Url: {0} Exception: {1}", url, ex.ToString());
-                strSencurelink = "Failed";
+                secureLink = "Failed";
             }
 
-            return strSencurelink;
+            return secureLink;
         }
     }
 }

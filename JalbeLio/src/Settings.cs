@@ -283,12 +283,12 @@ namespace JalbeLio
       {
         #region applyTheme
         {
-          XmlThemeLoader XTLObj = new XmlThemeLoader();
-          XTLObj.ThemeForm = this;
-          string XMlFilename = Path.Combine(Helper.FileRoot(), @"Skins\" + Properties.Settings.Default.AOA_Theme);
-          XTLObj.ApplyTheme(XMlFilename);
+          XmlThemeLoader themeLoader = new XmlThemeLoader();
+          themeLoader.ThemeForm = this;
+          string themeFile = Path.Combine(Helper.FileRoot(), @"Skins\" + Properties.Settings.Default.AOA_Theme);
+          themeLoader.ApplyTheme(themeFile);
 
-          if (XTLObj.classic == true)
+          if (themeLoader.classic == true)
           {
             pan_Header.Visible = true;
             btn_Cancel.BackColor = Color.FromArgb(0x0, 0xAE, 0xEF);
