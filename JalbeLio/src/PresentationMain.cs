@@ -41,8 +41,7 @@ namespace JalbeLio
         public PresentationMain()
         {
             InitializeComponent();
-            IntPtr WINDOW_HANDLE = IntPtr.Zero; // the desktop: the form stays top-level and gets the broadcast WM_SHOWME
-            NativeMethods.SetParent(Handle, WINDOW_HANDLE);
+            NativeMethods.SetParent(Handle, IntPtr.Zero); // the desktop: the form stays top-level and gets the broadcast WM_SHOWME
             StartSoftwareUpdateTimer();
         }
         #endregion

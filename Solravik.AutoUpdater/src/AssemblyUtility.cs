@@ -41,8 +41,7 @@ namespace Solravik.AutoUpdater
 				assembly != null;
 
 			return (hasAssembly) ?
-				GetFilePath(
-                    assembly != null ? assembly.GetName() : new AssemblyName()) :
+				GetFilePath(assembly.GetName()) :
 				String.Empty;
 		}
 
@@ -114,9 +113,7 @@ namespace Solravik.AutoUpdater
 			}
 			else 
 			{
-				assemblyName = assembly != null ?
-					assembly.GetName() :
-					new AssemblyName();
+				assemblyName = assembly.GetName();
 			}
 
 			return assemblyName;

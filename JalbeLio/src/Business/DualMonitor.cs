@@ -531,7 +531,7 @@ namespace JalbeLio.Business
         /// </summary>
         public UserSettings MergeOldSaveData()
         {
-            MachineWideSettings machineConfig = new MachineWideSettings();
+            MachineWideSettings machineConfig;
             UserSettings userConfig = new UserSettings();
 
             if (null == (machineConfig =
@@ -613,8 +613,8 @@ namespace JalbeLio.Business
             }
 
             // Decides UseDX11Mirror for SetMirrorMode and overrides the property's initial true.
-            Version mixMatchVersion = new Version("6.2");
-            UseDX11Mirror = ( Environment.OSVersion.Version >= mixMatchVersion );
+            Version dx11MirrorVersion = new Version("6.2");
+            UseDX11Mirror = ( Environment.OSVersion.Version >= dx11MirrorVersion );
 
             s_log.InfoFormat("Detected version {0}; DX11 mirroring: {1}", Environment.OSVersion.Version, UseDX11Mirror);
             
