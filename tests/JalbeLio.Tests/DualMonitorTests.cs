@@ -57,7 +57,7 @@ namespace JalbeLio.Tests
             Assert.True(WaitFor(() => PixelAt(_monitors[1].Bounds) == Color.Blue.ToArgb()));
         }
 
-        // Job 10: the page's StartConfiguration mirrors the main monitor, its ShowFinanceQuery brings the cover back.
+        // The page's StartConfiguration mirrors the main monitor, its ShowFinanceQuery brings the cover back.
         [Fact]
         public void ThePagesStartConfigurationMirrorsTheMainMonitorAndShowFinanceQueryBringsTheCoverBack()
         {

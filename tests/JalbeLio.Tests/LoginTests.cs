@@ -8,7 +8,7 @@ using Xunit;
 namespace JalbeLio.Tests
 {
     /// <summary>
-    /// Login (job 2) and dlrSecured sign-in (job 3) through the login window, Helper and the
+    /// Login and dlrSecured sign-in through the login window, Helper and the
     /// dashboard web-service client, against the back-end stand-in.
     /// </summary>
     [Collection("backend")]

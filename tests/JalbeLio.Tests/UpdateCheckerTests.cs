@@ -9,7 +9,7 @@ using Xunit;
 namespace JalbeLio.Tests
 {
     /// <summary>
-    /// Software update from the program (job 15) and the old ClickOnce install removed at start (job 1).
+    /// Software update from the program and the old ClickOnce install removed at start.
     /// </summary>
     [Collection("backend")]
     public class UpdateCheckerTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace JalbeLio.Tests
 {
     /// <summary>
-    /// The updater library (jobs 18-21): version rules, the download into the temp folder, the
+    /// The updater library: version rules, the download into the temp folder, the
     /// downloader's progress, and the helpers. The download tests need an X display and MONO_IOMAP=all.
     /// </summary>
     public class UpdaterTests
